@@ -40,6 +40,21 @@ namespace SelvoLin.Displays
         public partial class Rectangle : Base.Rectangle
         {
             public System.Drawing.Rectangle rect;
+            public Rectangle(int x, int y, int width, int height)
+            {
+                this.x = x;
+                this.y = y;
+                this.width = width;
+                this.height = height;
+                rect = new System.Drawing.Rectangle(x, y, width, height);
+            }
+            /// <summary>
+            /// x1,y1 are the far corner, and width and height are derived from it.
+            /// </summary>
+            public Rectangle(int x0, int y0, int x1, int y1, object toBeNull)
+                : this(x0, y0, x1 - x0, y1 - y0)
+            {
+            }
             public override bool contains(int pX, int pY)
             {
                 return rect.Contains(pX, pY);

@@ -5,14 +5,15 @@ using PocketFrogNet;
 namespace SelvoLin.Displays
 {
     /// <summary>
-    /// PocketFrogNet back end, set up for portrait orientation with flip swapping.
+    /// PocketFrogNet back end, set up for the device's own portrait orientation, discarding the back
+    /// buffer on each swap.
     /// </summary>
     class PfNet : Base
     {
         public Display display;
         public PfNet(Form form)
         {
-            DisplayParameters parameters = new DisplayParameters(PocketFrogNet.Orientation.Portrait, SwapEffect.Flip);
+            DisplayParameters parameters = new DisplayParameters(PocketFrogNet.Orientation.ORIENTATION_NORMAL, SwapEffect.SWAP_DISCARD);
             display = Display.Create(form, parameters);
         }
 
