@@ -183,6 +183,33 @@ public class PocketFrogNetTests
             display.Dispose();
         }
     }
+
+    [Fact]
+    public void GetHWndAnswersTheWindowAndLeavesNoCapture()
+    {
+        using (Form form = new Form())
+        {
+            form.Show();
+            Assert.Equal(form.Handle, WinAPI.GetHWnd(form));
+            Assert.False(form.Capture);
+        }
+    }
+
+    [Fact]
+    public void DisplayMadeOnAControlShowsInItsWindow()
+    {
+        using (Form form = new Form())
+        {
+            form.Show();
+            Application.DoEvents();
+            Display display = Display.Create(form);
+            Assert.Equal(240, display.GetWidth());
+            display.Clear(blue);
+            display.Update();
+            Assert.Equal(System.Drawing.Color.Blue.ToArgb(), Screenshot.At(form, 10, 10));
+            display.Dispose();
+        }
+    }
 }
 
 static class Screenshot
