@@ -9,7 +9,7 @@ namespace SelvoLin
         /// <summary>
         /// Directory of the running assembly, used as the base for every image path.
         /// </summary>
-        public static string applicationPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+        public static string applicationPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
         /// <summary>
         /// Seeded from the tick count, so each run gets a different sequence.
         /// </summary>

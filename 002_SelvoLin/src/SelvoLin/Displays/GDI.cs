@@ -20,7 +20,7 @@ namespace SelvoLin.Displays
                 // Any load failure is rethrown as a plain Exception that names the file.
                 try
                 {
-                    image = new Bitmap(Utilities.applicationPath + "\\" + name);
+                    image = new Bitmap(Utilities.applicationPath + System.IO.Path.DirectorySeparatorChar + name);
                 }
                 catch
                 {
@@ -179,7 +179,7 @@ namespace SelvoLin.Displays
         }
         public override Base.Image loadImage(string name, bool hidePink)
         {
-            return new GDI.Image(name, new GDI.Color(255, 0, 255));
+            return new GDI.Image(name, (hidePink ? new GDI.Color(255, 0, 255) : null));
         }
     }
 }
