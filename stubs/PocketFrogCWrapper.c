@@ -281,16 +281,12 @@ static rect_t part(surface_t *s, handle srcRect)
 
 static void blit(rasterizer_t *r, int dx, int dy, surface_t *s, handle srcRect)
 {
-	rect_t a = part(s, srcRect);
+	rect_t a = part(s, srcRect), o = srcRect ? *(rect_t *)get(srcRect) : a;
 	int x, y;
-	if (srcRect) {
-		dx += a.l - ((rect_t *)get(srcRect))->l;
-		dy += a.t - ((rect_t *)get(srcRect))->t;
-	}
 	for (y = a.t; y < a.b; y++)
 		for (x = a.l; x < a.r; x++)
 			if (s->pixels[y * s->w + x] != s->mask)
-				plot(r, dx + x - a.l, dy + y - a.t, s->pixels[y * s->w + x]);
+				plot(r, dx + x - o.l, dy + y - o.t, s->pixels[y * s->w + x]);
 }
 
 /* The source pixel that (x, y) of a w by h area shows when part a of s is scaled onto it. */
@@ -375,12 +371,13 @@ void rasterizer_blitstretch(handle h, handle dest, handle source, handle srcRect
 	rect_t *d = get(dest), a = part(get(source), srcRect);
 	surface_t *s = get(source);
 	int x, y, w = d->r - d->l, ht = d->b - d->t;
+	uint16_t c;
 	if (a.r <= a.l || a.b <= a.t)
 		return;
 	for (y = 0; y < ht; y++)
 		for (x = 0; x < w; x++)
-			if (sample(s, a, x, y, w, ht) != s->mask)
-				plot(get(h), d->l + x, d->t + y, sample(s, a, x, y, w, ht));
+			if ((c = sample(s, a, x, y, w, ht)) != s->mask)
+				plot(get(h), d->l + x, d->t + y, c);
 }
 
 void rasterizer_blitrotatedstretchusingcoords(handle h, int32_t x, int32_t y, float *angle,
@@ -556,15 +553,12 @@ void display_update(handle h, handle rect)
 {
 	display_t *d = get(h);
 	surface_t *s = get(d->backbuffer);
-	rect_t a = *(rect_t *)get(rect), all = { 0, 0, s->w, s->h };
-	int x, y, w, ht;
+	rect_t a = part(s, rect);
+	int x, y, w = a.r - a.l, ht = a.b - a.t;
 	unsigned char rgb[3];
 	XImage *image;
 	GC gc;
 	int (*previous)(Display *, XErrorEvent *);
-	intersect(&a, &all);
-	w = a.r - a.l;
-	ht = a.b - a.t;
 	if (w <= 0 || ht <= 0)
 		return;
 	image = XCreateImage(d->x, DefaultVisual(d->x, DefaultScreen(d->x)), 24, ZPixmap, 0,
