@@ -22,7 +22,7 @@ typedef struct { int x, y; } point_t;
 typedef struct { int l, t, r, b; } rect_t;
 typedef struct { int w, h, mask; uint16_t *pixels; } surface_t;
 typedef struct { handle target, clip; int alpha; } rasterizer_t;
-typedef struct { rasterizer_t r; handle backbuffer; Display *x; Window window; } display_t;
+typedef struct { rasterizer_t r; handle backbuffer; Display *x; Window window; XImage *image; } display_t;
 typedef struct { uint32_t width, height; int32_t orientation, swapEffect; } displayparameters_t;
 
 /* Every object handed out is a small positive number, its index in this table; 0 is failure. */
@@ -521,6 +521,9 @@ handle display_createwidthheight(handle hWnd, uint32_t width, uint32_t height)
 	d->x = x;
 	d->window = (Window)hWnd;
 	d->backbuffer = add(new_surface(width, height));
+	/* The 24-bit image that display_update copies the back buffer through, made once. */
+	d->image = XCreateImage(x, DefaultVisual(x, DefaultScreen(x)), 24, ZPixmap, 0,
+		malloc((size_t)width * height * 4 + 4), width, height, 32, 0);
 	init_rasterizer(&d->r, d->backbuffer);
 	return add(d);
 }
@@ -536,6 +539,7 @@ handle display_create(handle hWnd, displayparameters_t *dp)
 void display_destroy(handle h)
 {
 	display_t *d = get(h);
+	XDestroyImage(d->image);
 	XCloseDisplay(d->x);
 	surface_destroy(d->backbuffer);
 	drop(d->r.clip);
@@ -554,28 +558,22 @@ void display_update(handle h, handle rect)
 	display_t *d = get(h);
 	surface_t *s = get(d->backbuffer);
 	rect_t a = part(s, rect);
-	int x, y, w = a.r - a.l, ht = a.b - a.t;
+	int x, y;
 	unsigned char rgb[3];
-	XImage *image;
-	GC gc;
 	int (*previous)(Display *, XErrorEvent *);
-	if (w <= 0 || ht <= 0)
+	if (a.r <= a.l || a.b <= a.t)
 		return;
-	image = XCreateImage(d->x, DefaultVisual(d->x, DefaultScreen(d->x)), 24, ZPixmap, 0,
-		malloc((size_t)w * ht * 4), w, ht, 32, 0);
-	for (y = 0; y < ht; y++)
-		for (x = 0; x < w; x++) {
-			unpack(s->pixels[(a.t + y) * s->w + a.l + x], rgb);
-			XPutPixel(image, x, y, (unsigned long)rgb[0] << 16 | rgb[1] << 8 | rgb[2]);
+	for (y = a.t; y < a.b; y++)
+		for (x = a.l; x < a.r; x++) {
+			unpack(s->pixels[y * s->w + x], rgb);
+			XPutPixel(d->image, x, y, (unsigned long)rgb[0] << 16 | rgb[1] << 8 | rgb[2]);
 		}
 	/* A window that has gone away gives an X error, which must not end the program. */
 	previous = XSetErrorHandler(ignore_error);
-	gc = XCreateGC(d->x, d->window, 0, NULL);
-	XPutImage(d->x, d->window, gc, image, 0, 0, a.l, a.t, w, ht);
-	XFreeGC(d->x, gc);
+	XPutImage(d->x, d->window, DefaultGC(d->x, DefaultScreen(d->x)), d->image, a.l, a.t, a.l, a.t,
+		a.r - a.l, a.b - a.t);
 	XSync(d->x, False);
 	XSetErrorHandler(previous);
-	XDestroyImage(image);
 }
 
 /* Images: paths come as Windows writes them, with "\" between the folders. */
