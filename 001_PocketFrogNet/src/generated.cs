@@ -46,6 +46,6 @@ namespace PocketFrogNet
 		public UInt32 pitch;
 
 		// well it's just the pixel pointer.
-		public UInt16 pixels;
+		public IntPtr pixels;
 	};
 }
