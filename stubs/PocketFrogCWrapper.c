@@ -539,6 +539,8 @@ handle display_create(handle hWnd, displayparameters_t *dp)
 void display_destroy(handle h)
 {
 	display_t *d = get(h);
+	if (!d)
+		return;
 	XDestroyImage(d->image);
 	XCloseDisplay(d->x);
 	surface_destroy(d->backbuffer);

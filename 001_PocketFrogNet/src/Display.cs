@@ -93,6 +93,7 @@ namespace PocketFrogNet
 		public void Dispose()
 		{
 			PF.display_destroy( uobj );
+			uobj = IntPtr.Zero;
 		}
 
 		#region Display Methods

@@ -26,9 +26,9 @@ namespace PocketFrogNet
 
 		public void Dispose()
 		{
-			// Destroys the native surface; the handle stays in uobj, and wrappers sharing it are
-			// not told.
+			// Destroys the native surface and clears uobj; wrappers sharing the handle are not told.
 			PF.surface_destroy( uobj );
+			uobj = IntPtr.Zero;
 		}
 
 
