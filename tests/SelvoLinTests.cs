@@ -111,14 +111,14 @@ public class SelvoLinTests
             r.drawNumber(-1, 0, 0, SelvoLin.Displays.Base.Alignement.topLeft, null, digits);
             Assert.Equal(new[] { new[] { 57, 38, 40 }, new[] { 71, 38, 0 }, new[] { 85, 38, 70 } }, r.drawn);
 
-            long[] numbers = { 21, 2, 3, 14 };
-            for (int i = 0; i < 4; i++)
+            long[] numbers = { 21, 2, 3, 14, 12 };
+            for (int i = 0; i < 5; i++)
             {
                 r.drawn.Clear();
                 r.drawPosition(numbers[i], 0, 0, SelvoLin.Displays.Base.Alignement.topLeft, null, digits, null, suffixes);
                 int[] suffix = r.drawn[r.drawn.Count - 1];
                 Assert.Equal(r.drawn.Count - 1, suffix[0] / 10);
-                Assert.Equal(i * 100, suffix[2]);
+                Assert.Equal(Math.Min(i, 3) * 100, suffix[2]);
             }
         }
     }

@@ -142,9 +142,9 @@ namespace SelvoLin.Displays
                 for (int i = length - 1, j = 0; i >= 0; i--, j++)
                     drawImage(numbers, X + j * numbersRects[0].width, Y, numbersRects[(int)(number / System.Math.Pow(10, i) % 10)]);
                 Rectangle currentRect;
-                // The suffix is chosen from the last digit alone: 1 takes st, 2 takes nd, 3 takes
-                // rd, and anything else takes th.
-                switch ((int)(number % 10))
+                // The suffix is chosen from the last digit: 1 takes st, 2 takes nd, 3 takes rd, and
+                // anything else, or 11 to 13 in the last two digits, takes th.
+                switch ((int)(number % 100 / 10 == 1 ? 0 : number % 10))
                 {
                     case 1:
                         currentRect = positionsRects[(byte)Position.st];
