@@ -120,7 +120,8 @@ namespace SelvoLin.Displays
         }
         public override void clear(Base.Color color)
         {
-            bufferGraphics.FillRectangle(new SolidBrush(((Color)color).color), 0, 0, bufferBmp.Width, bufferBmp.Height);
+            using (SolidBrush brush = new SolidBrush(((Color)color).color))
+                bufferGraphics.FillRectangle(brush, 0, 0, bufferBmp.Width, bufferBmp.Height);
         }
         public override Base.Color getColor(byte R, byte G, byte B)
         {
@@ -146,13 +147,14 @@ namespace SelvoLin.Displays
         }
         public override void drawImageRotated(Base.Image image, int dX, int dY, double angle)
         {
-            // Centres the image on (dX, dY) and draws it with the color key.
+            // Centres the image on (dX, dY), with the color key where the image uses transparency.
             bufferGraphics.DrawImage(((Image)image).image, new System.Drawing.Rectangle(dX - image.width / 2, dY - image.height / 2, image.width, image.height),
-                0, 0, image.width, image.height, GraphicsUnit.Pixel, imgAtt);
+                0, 0, image.width, image.height, GraphicsUnit.Pixel, ((Image)image).useTransparancy ? imgAtt : null);
         }
         public override void drawLineH(int x, int y, int length, Base.Color color)
         {
-            bufferGraphics.DrawLine(new Pen(((Color)color).color), x, y, x + length, y);
+            using (Pen pen = new Pen(((Color)color).color))
+                bufferGraphics.DrawLine(pen, x, y, x + length, y);
         }
         public override void drawPixel(int x, int y, Base.Color color)
         {
@@ -164,6 +166,8 @@ namespace SelvoLin.Displays
         {
             bufferGraphics.Dispose();
             screenGraphics.Dispose();
+            bufferBmp.Dispose();
+            imgAtt.Dispose();
         }
         public override Base.Rectangle getRect(int x, int y, int width, int height)
         {
