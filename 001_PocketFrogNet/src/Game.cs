@@ -12,6 +12,7 @@ namespace PocketFrogNet
         {
             Form f = new Form();
             MessageBox.Show(PocketFrogNet.WinAPI.GetHWnd(f).ToString());
+            f.Dispose();
         }
     }
 }
