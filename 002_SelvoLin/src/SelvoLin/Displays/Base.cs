@@ -49,7 +49,6 @@ namespace SelvoLin.Displays
                 // For example, 407 / 1000 truncates to 0, so length is 3. Zero gives length 1.
                 for (int i = 1; ; i++)
                 {
-                    int currentDigit = (int)(number / System.Math.Pow(10, i));
                     if ((int)(number / System.Math.Pow(10, i)) == 0)
                     {
                         length = i;
@@ -104,7 +103,6 @@ namespace SelvoLin.Displays
                 int length = 1;
                 for (int i = 1; ; i++)
                 {
-                    int currentDigit = (int)(number / System.Math.Pow(10, i));
                     if ((int)(number / System.Math.Pow(10, i)) == 0)
                     {
                         length = i;
