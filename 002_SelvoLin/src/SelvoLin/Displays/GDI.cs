@@ -4,7 +4,7 @@ using System.Drawing.Imaging;
 
 namespace SelvoLin.Displays
 {
-    public partial class GDI : Base
+    public class GDI : Base
     {
         /// <summary>
         /// Bitmap-backed image. A non-null transparent color turns on color-key drawing through
@@ -37,7 +37,7 @@ namespace SelvoLin.Displays
                 }
             }
         }
-        public partial class Rectangle : Base.Rectangle
+        public class Rectangle : Base.Rectangle
         {
             public System.Drawing.Rectangle rect;
             public Rectangle(int x, int y, int width, int height)
